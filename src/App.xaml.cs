@@ -1,0 +1,9 @@
+namespace Microsoft.Samples.Kinect.SkeletonBasics {
+    using System.Windows;
+
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application {
+    }
+}
