@@ -989,6 +989,15 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             // The status-change handler is attached even when no sensor was found.
             KinectSensor.KinectSensors.StatusChanged += this.KinectSensors_StatusChanged;
 
+            this.StartSensor();
+            #endregion
+        }
+
+        /// <summary>
+        /// Starts the active sensor, or shows only the error message when there is none
+        /// </summary>
+        private void StartSensor()
+        {
             if (null != this.sensor)
             {
                 // Turn on the skeleton stream to receive skeleton frames
@@ -1020,7 +1029,37 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                 this.HomeButtons.Visibility = System.Windows.Visibility.Collapsed;
                 this.HomeButtons.IsEnabled = false;
             }            
-            #endregion
+        }
+
+        /// <summary>
+        /// Takes a sensor that connects while none is active, and drops the active sensor when it
+        /// leaves Connected
+        /// </summary>
+        /// <param name="sender">Event is being called from</param>
+        /// <param name="e">Event parameters</param>
+        private void KinectSensors_StatusChanged(object sender, StatusChangedEventArgs e)
+        {
+            if (null == this.sensor && e.Status == KinectStatus.Connected)
+            {
+                this.sensor = e.Sensor;
+            }
+            else if (e.Sensor == this.sensor && e.Status != KinectStatus.Connected)
+            {
+                this.sensor.SkeletonFrameReady -= this.SensorSkeletonFrameReady;
+                this.sensor = null;
+            }
+            else
+            {
+                return;
+            }
+
+            this.StartSensor();
+            if (null != this.sensor)
+            {
+                this.ErrorGrid.Visibility = System.Windows.Visibility.Collapsed;
+                this.HomeButtons.Visibility = System.Windows.Visibility.Visible;
+                this.HomeButtons.IsEnabled = true;
+            }
         }
 
         /// <summary>
