@@ -1222,8 +1222,8 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             Directory.CreateDirectory(newPath);
             string[] fileNames = { "HipCenter.txt", "ShoulderCenter.txt","Head.txt", "ShoulderLeft.txt", "ElbowLeft.txt", "WristLeft.txt", "ShoulderRight.txt", "ElbowRight.txt", "WristRight.txt", "KneeLeft.txt", "AnkleLeft.txt", "KneeRight.txt", "AnkleRight.txt" };
             newPath = newFolderPathFull;
-            // Element i of skelPoints is written to fileNames[i]. The caller fills allPoints in
-            // this same order.
+            // Element i of skelPoints is written to fileNames[i], then emptied so the next move
+            // starts with no samples. The caller fills allPoints in this same order.
             for (int i = 0; i < 13; i++)
             {
                 // The writer appends (second argument true). If the folder already held files, the
@@ -1237,6 +1237,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                         sw.WriteLine(p.X + " " + p.Y + " " + p.Z + " ");
                     }
                 }
+                skelPoints[i].Clear();
                 newPath = newFolderPathFull;
             }
             // Hiding the five target circles and showing the saved message ends capture visually.
