@@ -321,6 +321,9 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             this.inMove = false;
             this.inPartnerUp = false;
             this.inHomeScreen = true;
+            // Back stops any running playback, so the next Routines or Partner Up runs one timer.
+            dtClockTime?.Stop();
+            dtClockTimePartner?.Stop();
         }
 
         private void MoveOnClick(object sender, RoutedEventArgs e)
@@ -499,8 +502,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             // clears it.
             using (DrawingContext dc = this.drawingGroup.Append())
             {            
-                // The tick keeps firing while the Back button has cleared inRoutines. In that
-                // state it draws nothing but still advances the sample index.
+                // Back clears inRoutines and stops this timer, so nothing is drawn after it.
                 if (!this.inHomeScreen && this.inRoutines == true)
                 {
                     if (inMove1)
@@ -784,8 +786,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
 
             using (DrawingContext dc = this.drawingGroup.Append())
             {
-                // When Back clears inPartnerUp, nothing is drawn but the index keeps advancing
-                // until the timer is stopped.
+                // Back clears inPartnerUp and stops this timer, so nothing is drawn after it.
                 if (!this.inHomeScreen && this.inPartnerUp == true)
                 {
                     if (inMove1)
