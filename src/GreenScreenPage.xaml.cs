@@ -64,7 +64,8 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
 
             // Only processes with a non-blank main window title and a capturable main window are
             // considered.
-            var processesWithWindows = Process.GetProcesses().Where(p => !string.IsNullOrWhiteSpace(p.MainWindowTitle) && WindowEnumerationHelper.IsWindowValidForCapture(p.MainWindowHandle));
+            var processesWithWindows = Process.GetProcesses().Where(p => !string.IsNullOrWhiteSpace(p.MainWindowTitle) && WindowEnumerationHelper.IsWindowValidForCapture(p.MainWindowHandle)).ToList();
+            processes = new ObservableCollection<Process>(processesWithWindows);
             // The setting holds the exact window title to mirror. Titles are compared exactly and
             // are case-sensitive.
             string app = (string)Microsoft.Samples.Kinect.SkeletonBasics.Properties.Settings.Default["GreenScreenCaptureWindow"];
