@@ -1,4 +1,4 @@
-// Stand-in for the Kinect for Windows SDK's skeleton data: frames, skeletons, joints and points.
+// Stand-in for the Kinect for Windows SDK and its sensor: the skeleton frames, skeletons, joints and points it hands out.
 namespace Microsoft.Kinect
 {
     using System;
