@@ -64,9 +64,7 @@ namespace Microsoft.Kinect
 
         private SynchronizationContext context;
 
-        private List<string[]> replayLines;
-
-        private List<JointType> replayJoints;
+        private Dictionary<JointType, SkeletonPoint[]> replay;
 
         private int frameNumber;
 
@@ -106,8 +104,7 @@ namespace Microsoft.Kinect
         /// </summary>
         private void LoadReplay(string folder)
         {
-            this.replayLines = new List<string[]>();
-            this.replayJoints = new List<JointType>();
+            this.replay = new Dictionary<JointType, SkeletonPoint[]>();
             if (string.IsNullOrEmpty(folder))
             {
                 return;
@@ -119,10 +116,15 @@ namespace Microsoft.Kinect
                 string[] lines = File.ReadAllLines(file);
                 if (Enum.TryParse(Path.GetFileNameWithoutExtension(file), out jointType) && lines.Length > 0)
                 {
-                    this.replayJoints.Add(jointType);
-                    this.replayLines.Add(lines);
+                    this.replay[jointType] = Array.ConvertAll(lines, ParsePoint);
                 }
             }
+        }
+
+        private static SkeletonPoint ParsePoint(string line)
+        {
+            string[] split = line.Split(' ');
+            return new SkeletonPoint { X = float.Parse(split[0]), Y = float.Parse(split[1]), Z = float.Parse(split[2]) };
         }
 
         private void OnTimer(object state)
@@ -155,16 +157,14 @@ namespace Microsoft.Kinect
                 skeletons[i] = new Skeleton();
             }
 
-            if (this.replayJoints.Count > 0)
+            if (this.replay.Count > 0)
             {
                 Skeleton replayed = skeletons[0];
                 replayed.TrackingState = SkeletonTrackingState.Tracked;
-                for (int i = 0; i < this.replayJoints.Count; i++)
+                foreach (KeyValuePair<JointType, SkeletonPoint[]> joint in this.replay)
                 {
-                    string[] lines = this.replayLines[i];
-                    string[] split = lines[this.frameNumber % lines.Length].Split(' ');
-                    var position = new SkeletonPoint { X = float.Parse(split[0]), Y = float.Parse(split[1]), Z = float.Parse(split[2]) };
-                    replayed.Joints.Set(this.replayJoints[i], position, JointTrackingState.Tracked);
+                    SkeletonPoint[] positions = joint.Value;
+                    replayed.Joints.Set(joint.Key, positions[this.frameNumber % positions.Length], JointTrackingState.Tracked);
                 }
 
                 replayed.Position = replayed.Joints[JointType.HipCenter].Position;
