@@ -47,6 +47,11 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics.Tests
             return player;
         }
 
+        private static float[] Lengths(Player player)
+        {
+            return new[] { player.leftShin, player.rightShin, player.leftThigh, player.rightThigh, player.hip, player.spine, player.shoulders, player.neck, player.leftBicep, player.rightBicep, player.leftForearm, player.rightForearm };
+        }
+
         [Fact]
         public void ReadingTheWrittenFileGivesBackEveryField()
         {
@@ -56,9 +61,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics.Tests
             loaded.readFromFile(Assert.Single(Directory.GetFiles(this.folder)));
 
             Assert.Equal(saved.timestamp, loaded.timestamp);
-            Assert.Equal(
-                new[] { saved.leftShin, saved.rightShin, saved.leftThigh, saved.rightThigh, saved.hip, saved.spine, saved.shoulders, saved.neck, saved.leftBicep, saved.rightBicep, saved.leftForearm, saved.rightForearm },
-                new[] { loaded.leftShin, loaded.rightShin, loaded.leftThigh, loaded.rightThigh, loaded.hip, loaded.spine, loaded.shoulders, loaded.neck, loaded.leftBicep, loaded.rightBicep, loaded.leftForearm, loaded.rightForearm });
+            Assert.Equal(Lengths(saved), Lengths(loaded));
         }
 
         [Fact]
@@ -76,10 +79,11 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics.Tests
             var loaded = new Player { timestamp = DateTime.Now, rightShin = 1, rightForearm = 1 };
             loaded.readFromFile(file);
 
+            float[] expected = Lengths(saved);
+            expected[1] = 0;
+            expected[11] = 0;
             Assert.Equal(DateTime.MinValue, loaded.timestamp);
-            Assert.Equal(
-                new[] { saved.leftShin, 0, saved.leftThigh, saved.rightThigh, saved.hip, saved.spine, saved.shoulders, saved.neck, saved.leftBicep, saved.rightBicep, saved.leftForearm, 0 },
-                new[] { loaded.leftShin, loaded.rightShin, loaded.leftThigh, loaded.rightThigh, loaded.hip, loaded.spine, loaded.shoulders, loaded.neck, loaded.leftBicep, loaded.rightBicep, loaded.leftForearm, loaded.rightForearm });
+            Assert.Equal(expected, Lengths(loaded));
         }
     }
 }
