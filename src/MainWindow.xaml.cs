@@ -381,6 +381,13 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         private void RoutineOnClick(object sender, RoutedEventArgs e)
         {
             Random rnd = new Random();
+            // Moves are picked from the folders that exist, so a gap in the numbering is never
+            // opened. With no saved move there is nothing to play, and the home screen stays.
+            string[] moveFolders = Directory.GetDirectories(Path.Combine(filePathShort, "SavedMoves"));
+            if (moveFolders.Length == 0)
+            {
+                return;
+            }
 
             this.inRoutines = true;
             this.HomeButtons.Visibility = System.Windows.Visibility.Collapsed;
@@ -388,16 +395,11 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             this.BackButton.IsEnabled = true;
             this.BackButton.Visibility = System.Windows.Visibility.Visible;
 
-            // Move folders are assumed to be named 1..N with no gaps. N is the folder count, and
-            // it is incremented here because the upper bound of Random.Next is exclusive.
-            int moveCount = Directory.GetDirectories(Path.Combine(filePathShort, "SavedMoves")).Length;
-            moveCount++;
             this.inHomeScreen = false;
-            // The three picks are independent, so the same move can be chosen more than once. With
-            // zero folders, Next(1, 1) returns 1.
-            move1 = rnd.Next(1, moveCount);
-            move2 = rnd.Next(1, moveCount);
-            move3 = rnd.Next(1, moveCount);
+            // The three picks are independent, so the same move can be chosen more than once.
+            move1 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
+            move2 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
+            move3 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
 
 
             string[] fileNames = { "HipCenter.txt", "ShoulderCenter.txt", "Head.txt", "ShoulderLeft.txt", "ElbowLeft.txt", "WristLeft.txt", "ShoulderRight.txt", "ElbowRight.txt", "WristRight.txt", "KneeLeft.txt", "AnkleLeft.txt", "KneeRight.txt", "AnkleRight.txt" };
@@ -642,6 +644,13 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         private void PartnerBtnClick(object sender, RoutedEventArgs e)
         {
             Random rnd = new Random();
+            // Same rule as Routines: moves are picked from the folders that exist, and with none
+            // the home screen stays.
+            string[] moveFolders = Directory.GetDirectories(Path.Combine(filePathShort, "SavedMoves"));
+            if (moveFolders.Length == 0)
+            {
+                return;
+            }
 
             this.inPartnerUp = true;
             this.HomeButtons.Visibility = System.Windows.Visibility.Collapsed;
@@ -649,14 +658,10 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             this.BackButton.IsEnabled = true;
             this.BackButton.Visibility = System.Windows.Visibility.Visible;
 
-            // Same folder numbering rule as Routines: moves are numbered 1..N, and the exclusive
-            // upper bound is raised by one.
-            int moveCount = Directory.GetDirectories(Path.Combine(filePathShort, "SavedMoves")).Length;
-            moveCount++;
             this.inHomeScreen = false;
-            move1 = rnd.Next(1, moveCount);
-            move2 = rnd.Next(1, moveCount);
-            move3 = rnd.Next(1, moveCount);
+            move1 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
+            move2 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
+            move3 = int.Parse(Path.GetFileName(moveFolders[rnd.Next(moveFolders.Length)]));
 
 
             string[] fileNames = { "HipCenter.txt", "ShoulderCenter.txt", "Head.txt", "ShoulderLeft.txt", "ElbowLeft.txt", "WristLeft.txt", "ShoulderRight.txt", "ElbowRight.txt", "WristRight.txt", "KneeLeft.txt", "AnkleLeft.txt", "KneeRight.txt", "AnkleRight.txt" };
