@@ -1215,12 +1215,16 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         private void WritingJointsToFile(List<SkeletonPoint>[] skelPoints, DrawingContext drawingContext)
         {
             // A new move takes the next number after the current folder count. For example, with
-            // folders 1–4 it is saved as 5. This only gives a new number while the names stay
-            // contiguous from 1.
+            // folders 1–4 it is saved as 5. After a gap in the numbering that number can be taken,
+            // and then the next free one is used.
             MoveCount = Directory.GetDirectories(Path.Combine(filePathShort, "SavedMoves")).Length;
             
             MoveCount++;
             string subFilePath = Path.Combine(filePathShort, "SavedMoves");
+            while (Directory.Exists(Path.Combine(subFilePath, MoveCount.ToString())))
+            {
+                MoveCount++;
+            }
             string newPath = Path.Combine(subFilePath, MoveCount.ToString());
            
             string newFolderPathFull = Path.Combine((Path.Combine(filePathShort, "SavedMoves")), MoveCount.ToString());
