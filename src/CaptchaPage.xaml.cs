@@ -44,6 +44,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         void Timer_Tick(object sender, EventArgs e)
         {
             CaptchaPanel.Visibility = Visibility.Visible;
+            ((System.Windows.Threading.DispatcherTimer)sender).Stop();
         }
 
         private void SubmitButton_Click(object sender, RoutedEventArgs e)
