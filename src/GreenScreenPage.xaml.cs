@@ -117,6 +117,10 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         private void Page_Unloaded(object sender, RoutedEventArgs e)
         {
             sample.StopCapture();
+            // The topmost target would stay drawn over later pages. Page_Loaded builds the target
+            // and the queue again when the page comes back.
+            target.Dispose();
+            _ = _controller.ShutdownQueueAsync();
         }
 
         private void Submit_Click(object sender, RoutedEventArgs e)
