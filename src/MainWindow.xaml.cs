@@ -410,7 +410,6 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             dtClockTime.Interval = new TimeSpan(0, 0, 0, 0, 10);
             dtClockTime.Tick += new EventHandler(dtClockTime_Tick);
 
-            Joint j = new Joint();
             SkeletonPoint p = new SkeletonPoint();
             string line;
             int lineCount = 0;
@@ -468,7 +467,6 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                             p.X = (float)Convert.ToDouble(split[0]);
                             p.Y = (float)Convert.ToDouble(split[1]);
                             p.Z = (float)Convert.ToDouble(split[2]);
-                            j.Position = p;
                             if (move == 0)
                             {
                                 routine1[i, lineCount] = p;
@@ -676,7 +674,6 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             // (arrayIndex/intervalArrayIndex), separate from the routine timer.
             dtClockTimePartner.Tick += new EventHandler(dtClockTime_TickPartner);
 
-            Joint j = new Joint();
             SkeletonPoint p = new SkeletonPoint();
             string line;
             int lineCount = 0;
@@ -726,7 +723,6 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                             p.X = (float)Convert.ToDouble(split[0]);
                             p.Y = (float)Convert.ToDouble(split[1]);
                             p.Z = (float)Convert.ToDouble(split[2]);
-                            j.Position = p;
                             // This shifts the first figure 0.5 m to the left in skeleton space, so
                             // the two figures stand apart.
                             p.X = (float)(p.X - 0.5);
@@ -756,9 +752,8 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                             p.X = (float)Convert.ToDouble(split[0]);
                             p.Y = (float)Convert.ToDouble(split[1]);
                             p.Z = (float)Convert.ToDouble(split[2]);
-                            j.Position = p;
                             //creates mirrored effect on x for partner up drawn skeleton
-                            p.X = (float)(((p.X * -1)) + 0.5);
+                            p.X = (float)((p.X * -1) + 0.5);
                             //start by adding 50 cm on to match max offset from other user starting.
                             if (move == 0)
                             {
@@ -1227,18 +1222,16 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             }
             string newPath = Path.Combine(subFilePath, MoveCount.ToString());
            
-            string newFolderPathFull = Path.Combine((Path.Combine(filePathShort, "SavedMoves")), MoveCount.ToString());
             // CreateDirectory does nothing if the folder already exists.
             Directory.CreateDirectory(newPath);
             string[] fileNames = { "HipCenter.txt", "ShoulderCenter.txt","Head.txt", "ShoulderLeft.txt", "ElbowLeft.txt", "WristLeft.txt", "ShoulderRight.txt", "ElbowRight.txt", "WristRight.txt", "KneeLeft.txt", "AnkleLeft.txt", "KneeRight.txt", "AnkleRight.txt" };
-            newPath = newFolderPathFull;
             // Element i of skelPoints is written to fileNames[i], then emptied so the next move
             // starts with no samples. The caller fills allPoints in this same order.
             for (int i = 0; i < 13; i++)
             {
                 // The writer appends (second argument true). If the folder already held files, the
                 // new samples follow the old lines.
-                using (StreamWriter sw = new StreamWriter(Path.Combine(newFolderPathFull, fileNames[i]), true))
+                using (StreamWriter sw = new StreamWriter(Path.Combine(newPath, fileNames[i]), true))
                 {
                     foreach (SkeletonPoint p in skelPoints[i])
                     {
@@ -1248,7 +1241,6 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                 }
                 skelPoints[i].Clear();
-                newPath = newFolderPathFull;
             }
             // Hiding the five target circles and showing the saved message ends capture visually.
             // inMove stays true until Return is pressed.
