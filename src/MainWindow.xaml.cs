@@ -921,8 +921,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                             this.RoutineGrid.IsEnabled = true;
                             this.RoutineGrid.Visibility = System.Windows.Visibility.Visible;
                             this.ImageViewbox.Visibility = System.Windows.Visibility.Collapsed;
-                            // The End button takes the partner colour. This shown code never
-                            // resets it.
+                            // The End button takes the partner colour. Nothing resets it.
                             this.EndRoutineBtn.Background = MainWindow.partnerUpBrush;
                             dtClockTimePartner.Stop();
                         }
