@@ -1266,26 +1266,26 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         /// </summary>
         private void InitializeMoveMaking(Skeleton skeleton, DrawingContext drawingContext)
         {            
-            Joint j1 = skeleton.Joints[JointType.WristLeft];
-            Joint j2 = skeleton.Joints[JointType.WristRight];
-            Joint j3 = skeleton.Joints[JointType.HipCenter];
-            Joint j4 = skeleton.Joints[JointType.KneeLeft];
-            Joint j5 = skeleton.Joints[JointType.AnkleLeft];
-            Joint j6 = skeleton.Joints[JointType.KneeRight];
-            Joint j7 = skeleton.Joints[JointType.AnkleRight];
-            Joint j8 = skeleton.Joints[JointType.Head];
-            Joint j9 = skeleton.Joints[JointType.ShoulderLeft];
-            Joint j10 = skeleton.Joints[JointType.ElbowLeft];
-            Joint j12 = skeleton.Joints[JointType.ShoulderRight];
-            Joint j13 = skeleton.Joints[JointType.ElbowRight];
-            Joint j15 = skeleton.Joints[JointType.ShoulderCenter];
+            Joint leftWrist = skeleton.Joints[JointType.WristLeft];
+            Joint rightWrist = skeleton.Joints[JointType.WristRight];
+            Joint hipCenter = skeleton.Joints[JointType.HipCenter];
+            Joint leftKnee = skeleton.Joints[JointType.KneeLeft];
+            Joint leftAnkle = skeleton.Joints[JointType.AnkleLeft];
+            Joint rightKnee = skeleton.Joints[JointType.KneeRight];
+            Joint rightAnkle = skeleton.Joints[JointType.AnkleRight];
+            Joint head = skeleton.Joints[JointType.Head];
+            Joint leftShoulder = skeleton.Joints[JointType.ShoulderLeft];
+            Joint leftElbow = skeleton.Joints[JointType.ElbowLeft];
+            Joint rightShoulder = skeleton.Joints[JointType.ShoulderRight];
+            Joint rightElbow = skeleton.Joints[JointType.ElbowRight];
+            Joint shoulderCenter = skeleton.Joints[JointType.ShoulderCenter];
             // LockedInPlace also recolours each target circle. It must be called every frame so
             // the circles follow the player.
-            this.leftWIn = this.LockedInPlace(j1);
-            this.rightWIn = this.LockedInPlace(j2);
-            this.headIn = this.LockedInPlace(j8);
-            this.leftFIn = this.LockedInPlace(j5);
-            this.rightFIn = this.LockedInPlace(j7);
+            this.leftWIn = this.LockedInPlace(leftWrist);
+            this.rightWIn = this.LockedInPlace(rightWrist);
+            this.headIn = this.LockedInPlace(head);
+            this.leftFIn = this.LockedInPlace(leftAnkle);
+            this.rightFIn = this.LockedInPlace(rightAnkle);
 
             if (this.leftWIn == true && this.rightWIn == true && this.headIn == true 
                 && this.leftFIn == true && this.rightFIn == true)
@@ -1353,23 +1353,23 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                 {
                     // All thirteen lists get exactly one point per sample, so every saved file
                     // ends up with the same line count.
-                    hipCenterPoints.Add(j3.Position);                    
-                    shoulderCenterPoints.Add(j15.Position);
+                    hipCenterPoints.Add(hipCenter.Position);                    
+                    shoulderCenterPoints.Add(shoulderCenter.Position);
                     
-                    headPoints.Add(j8.Position);
+                    headPoints.Add(head.Position);
 
-                    leftShoulderPoints.Add(j9.Position);
-                    leftElbowPoints.Add(j10.Position);
-                    leftWristPoints.Add(j1.Position);
+                    leftShoulderPoints.Add(leftShoulder.Position);
+                    leftElbowPoints.Add(leftElbow.Position);
+                    leftWristPoints.Add(leftWrist.Position);
 
-                    rightShoulderPoints.Add(j12.Position);
-                    rightElbowPoints.Add(j13.Position);
-                    rightWristPoints.Add(j2.Position);
+                    rightShoulderPoints.Add(rightShoulder.Position);
+                    rightElbowPoints.Add(rightElbow.Position);
+                    rightWristPoints.Add(rightWrist.Position);
 
-                    leftKneePoints.Add(j4.Position);
-                    leftAnklePoints.Add(j5.Position);
-                    rightKneePoints.Add(j6.Position);
-                    rightAnklePoints.Add(j7.Position);
+                    leftKneePoints.Add(leftKnee.Position);
+                    leftAnklePoints.Add(leftAnkle.Position);
+                    rightKneePoints.Add(rightKnee.Position);
+                    rightAnklePoints.Add(rightAnkle.Position);
                     frameCount = 0;
                 }
             }
