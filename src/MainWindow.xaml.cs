@@ -1380,7 +1380,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
         {
             // This colour matches the circles' XAML fill #FF34DAB9, which is the idle target
             // colour.
-            Brush tempColor = new SolidColorBrush(Color.FromArgb(255, 52, 218, 185));
+            Brush idleColor = new SolidColorBrush(Color.FromArgb(255, 52, 218, 185));
             if (joint.JointType == JointType.WristLeft)
             {
                 // Target boxes are in skeleton space, in metres relative to the sensor. Z between
@@ -1404,7 +1404,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                     else
                     {
-                        LeftHandButton.Fill = tempColor;
+                        LeftHandButton.Fill = idleColor;
                         LeftHandButton.Opacity = 1;
                     }
                     return false;
@@ -1431,7 +1431,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                     else
                     {
-                        RightHandButton.Fill = tempColor;
+                        RightHandButton.Fill = idleColor;
                         RightHandButton.Opacity = 1;
                     }
 
@@ -1456,7 +1456,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                     else
                     {
-                        HeadButton.Fill = tempColor;
+                        HeadButton.Fill = idleColor;
                         HeadButton.Opacity = 1;
                     }
                     return false;
@@ -1481,7 +1481,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                     else
                     {
-                        LeftFootButton.Fill = tempColor;
+                        LeftFootButton.Fill = idleColor;
                         LeftFootButton.Opacity = 1;
                     }
                     return false;
@@ -1504,7 +1504,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
                     }
                     else
                     {
-                        RightFootButton.Fill = tempColor;
+                        RightFootButton.Fill = idleColor;
                         RightFootButton.Opacity = 1;
                     }
                     return false;
