@@ -68,7 +68,7 @@ namespace Microsoft.Samples.Kinect.SkeletonBasics
             processes = new ObservableCollection<Process>(processesWithWindows);
             // The setting holds the exact window title to mirror. Titles are compared exactly and
             // are case-sensitive.
-            string app = (string)Microsoft.Samples.Kinect.SkeletonBasics.Properties.Settings.Default["GreenScreenCaptureWindow"];
+            string app = (string)Properties.Settings.Default["GreenScreenCaptureWindow"];
             foreach (Process p in processesWithWindows)
             {
                 if (p.MainWindowTitle != app) continue;
